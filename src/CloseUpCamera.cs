@@ -65,8 +65,8 @@ public class CloseUpCamera : MonoBehaviour
         closeUpObject.RevertMaterials();
         closeUpClone = Instantiate(closeUpObject);
         closeUpClone.transform.position = defaultObjectPosition.position;
-        closeUpClone.transform.SetParent(rotationPivot);
         rotationPivot.rotation = defaultObjectPosition.rotation;
+        closeUpClone.transform.SetParent(rotationPivot);
         currentVerticalAngle = 0;
         currentZoom = startingZoom;
         // startingZoom is used directly as a lerp factor and is not clamped here. 0 is at
