@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    private const string PickWallet = "click 400 400";
+    private const string InspectAimedItem = "click 400 400";
     private const string Back = "click 590 30";
     private const string Select = "click 590 80";
     private const string NextCustomer = "click 310 290";
@@ -47,7 +47,7 @@ public class GameTests
     [Fact]
     public void ClickingAnAimedItemInspectsItsClone()
     {
-        string closeUp = Play("move 27 0", PickWallet);
+        string closeUp = Play("move 27 0", InspectAimedItem);
         Assert.Contains("cursor None, visible", closeUp);
         Assert.Contains("item Wallet: brown at (0.00, -10.00, 2.00), turned yaw 0.0 pitch 0.0", closeUp);
         Assert.Contains("close-up camera at (0.00, -10.00, 0.75)", closeUp);
@@ -57,7 +57,7 @@ public class GameTests
         Assert.Contains("cursor Locked, hidden", back);
         Assert.Contains("view: yaw 27.0", back);
         Assert.DoesNotContain("turned", back);
-        Assert.Contains("turned yaw 0.0 pitch 0.0", Game.Run(PickWallet));
+        Assert.Contains("turned yaw 0.0 pitch 0.0", Game.Run(InspectAimedItem));
     }
 
     [Fact]
@@ -83,7 +83,7 @@ public class GameTests
     [Fact]
     public void HandingOverRecordsTheItemAndMovesIt()
     {
-        string handed = Play("move 27 0", PickWallet, Select);
+        string handed = Play("move 27 0", InspectAimedItem, Select);
         Assert.Equal(("Ann", "Wallet", "Wallet"), Game.score.Resuls.Select(r => (r.customerName, r.correctObjectName, r.transferedObjectName)).Single());
         Assert.DoesNotContain("What did you lose?", handed);
         Assert.DoesNotContain("turned", handed);
@@ -95,7 +95,7 @@ public class GameTests
     [Fact]
     public void TheNextCustomerSceneHidesTheItemHandedOver()
     {
-        string next = Play("move 27 0", PickWallet, Select, "wait 1", NextCustomer);
+        string next = Play("move 27 0", InspectAimedItem, Select, "wait 1", NextCustomer);
         Assert.Contains("== Customer 2", next);
         Assert.DoesNotContain("Wallet", next);
         Assert.Contains("item Umbrella", next);
@@ -105,7 +105,7 @@ public class GameTests
     [Fact]
     public void ResultsShowTheVerdictAndALinePerCustomer()
     {
-        string results = Play("move 27 0", PickWallet, Select, "wait 1", NextCustomer, "move 77 0", PickWallet, Select, "wait 1", NextCustomer);
+        string results = Play("move 27 0", InspectAimedItem, Select, "wait 1", NextCustomer, "move 77 0", InspectAimedItem, Select, "wait 1", NextCustomer);
         Assert.Contains("== Results | cursor None, visible\ntext: One mistake.", results);
         string lines = Game.Run("click 310 510");
         Assert.DoesNotContain("Show results", lines);
@@ -140,13 +140,13 @@ public class GameTests
     public void StepsPastALimitAreDroppedNotClamped()
     {
         Assert.Contains("view: yaw 80.0 pitch 25.0", Play("move 80 25", "move 20 10"));
-        Assert.Contains("turned yaw 0.0 pitch 50.0", Play("move 27 0", PickWallet, "drag 0 50", "drag 0 20"));
+        Assert.Contains("turned yaw 0.0 pitch 50.0", Play("move 27 0", InspectAimedItem, "drag 0 50", "drag 0 20"));
     }
 
     [Fact]
     public void ZoomStaysBetweenItsStartAndEnd()
     {
-        Assert.Contains("close-up camera at (0.00, -10.00, 1.50)", Play("move 27 0", PickWallet, "scroll 100"));
+        Assert.Contains("close-up camera at (0.00, -10.00, 1.50)", Play("move 27 0", InspectAimedItem, "scroll 100"));
         Assert.Contains("close-up camera at (0.00, -10.00, 0.00)", Game.Run("scroll -100"));
     }
 
