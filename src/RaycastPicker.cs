@@ -63,6 +63,11 @@ public class RaycastPicker : MonoBehaviour
                     objectPicked?.Invoke(lostAndFound);
                 }
             }
+            else if (lostAndFound != null)
+            {
+                lostAndFound.RevertMaterials();
+                lostAndFound = null;
+            }
         }
         else if (lostAndFound != null)
         {
